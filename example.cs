@@ -1,6 +1,6 @@
 #:project src
 // The host's part: BepInEx creates the plugin and calls Awake; then a survivor with the items and
-// buffs named on the command line has its stats recalculated.
+// buffs named here lands a critical hit of 100.
 using RoR2;
 
 new CritPlus.CritPlus().Awake();
@@ -11,4 +11,6 @@ foreach (var name in args)
     else body.buffs.Add(Enum.Parse<BuffIndex>(name));
 }
 body.RecalculateStats();
-Console.WriteLine($"crit chance {body.crit}");
+var target = new HealthComponent { health = 100000 };
+target.TakeDamage(body, 100, true);
+Console.WriteLine($"crit chance {body.crit}, damage {100000 - target.health}");

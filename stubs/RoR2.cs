@@ -41,3 +41,16 @@ public static class Util
     static readonly Random random = new Random();
     public static bool CheckRoll(float percentChance, CharacterMaster master) => random.NextDouble() * 100 < percentChance;
 }
+
+public class HealthComponent
+{
+    public float health;
+
+    // The game holds the attacker's body in local 1, its master in 2 and the damage in 3.
+    public void TakeDamage(CharacterBody attacker, float damage, bool crit)
+    {
+        var locals = new object[] { null, attacker, attacker.master, damage };
+        if (crit) IL.RoR2.HealthComponent.Context.Run(this, locals);
+        health -= (float)locals[3];
+    }
+}
