@@ -17,7 +17,7 @@ namespace CritPlus
             {
                 // Offset 231 and the four removed instructions depend on the exact instruction
                 // layout of TakeDamage; if that layout changes, the patch rewrites the wrong code.
-                var cursor = new ILCursor(il).Goto(231); ;
+                var cursor = new ILCursor(il).Goto(231);
                 cursor.RemoveRange(4);
                 cursor.Emit(OpCodes.Ldloc_1);
                 cursor.Emit(OpCodes.Ldloc_2);
@@ -58,11 +58,11 @@ namespace CritPlus
             UnityEngine.Debug.Log("Crit Chance: " + crit);
             int itemCount3 = characterBody.inventory.GetItemCount(ItemIndex.CritGlasses);
             // Three glasses give 2 + 1.5 = 3.5.
-            float num2 = 2f + (float)(itemCount3 * 1) * 0.50f; ;
+            float num2 = 2f + itemCount3 * 0.50f;
 
             if (characterBody.HasBuff(BuffIndex.AffixWhite))
             {
-                num2 = (num2 * 2f);
+                num2 = num2 * 2f;
             }
 
             if (crit <= 100)
@@ -86,11 +86,11 @@ namespace CritPlus
         private static void ModifyStats(CharacterBody characterBody, int num8, int num9, int num10, int num11, int num17, ref float num40)
         {
             // The first count adds 10 crit per item and the others add 5.
-            num40 = num40 + (float)num8 * 10f;
-            num40 = num40 + (float)num9 * 5f;
-            num40 = num40 + (float)num10 * 5f;
-            num40 = num40 + (float)num11 * 5f;
-            num40 = num40 + (float)num17 * 5f;
+            num40 = num40 + num8 * 10f;
+            num40 = num40 + num9 * 5f;
+            num40 = num40 + num10 * 5f;
+            num40 = num40 + num11 * 5f;
+            num40 = num40 + num17 * 5f;
             if (characterBody.HasBuff(BuffIndex.AffixWhite))
             {
                 num40 += 100;
