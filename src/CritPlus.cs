@@ -45,29 +45,29 @@ namespace CritPlus
             };
         }
 
-        private delegate void ActionRef(CharacterBody characterBody, CharacterMaster master, ref float num);
+        private delegate void ActionRef(CharacterBody characterBody, CharacterMaster master, ref float damage);
         private delegate void ActionRef2(CharacterBody characterBody,int num8, int num9, int num10, int num11, int num17, ref float num40);
 
 
 
-        private static void ModifyCrit(CharacterBody characterBody, CharacterMaster master, ref float num)
+        private static void ModifyCrit(CharacterBody characterBody, CharacterMaster master, ref float damage)
         {
             var crit = (int)Mathf.Round(characterBody.crit);
             // Integer division, so 250 crit gives 2 stacked multipliers.
             var amount = crit / 100;
             UnityEngine.Debug.Log("Crit Chance: " + crit);
-            int itemCount3 = characterBody.inventory.GetItemCount(ItemIndex.CritGlasses);
+            int glassesCount = characterBody.inventory.GetItemCount(ItemIndex.CritGlasses);
             // Three glasses give 2 + 1.5 = 3.5.
-            float num2 = 2f + itemCount3 * 0.50f;
+            float multiplier = 2f + glassesCount * 0.50f;
 
             if (characterBody.HasBuff(BuffIndex.AffixWhite))
             {
-                num2 = num2 * 2f;
+                multiplier = multiplier * 2f;
             }
 
             if (crit <= 100)
             {
-                num = num * num2;
+                damage = damage * multiplier;
                 UnityEngine.Debug.Log("normal Crit");
             }
 
@@ -77,8 +77,8 @@ namespace CritPlus
 
                 // At 250 crit with multiplier 2, damage is multiplied by 4, then the leftover 50
                 // is rolled for another doubling.
-                num = num * Mathf.Pow(num2, amount);
-                num = num * (Util.CheckRoll(characterBody.crit % 100f, master) ? 2 : 1);
+                damage = damage * Mathf.Pow(multiplier, amount);
+                damage = damage * (Util.CheckRoll(characterBody.crit % 100f, master) ? 2 : 1);
                 UnityEngine.Debug.Log("red Crit");
             }
         }
