@@ -46,7 +46,7 @@ namespace CritPlus
         }
 
         private delegate void ActionRef(CharacterBody characterBody, CharacterMaster master, ref float damage);
-        private delegate void ActionRef2(CharacterBody characterBody,int num8, int num9, int num10, int num11, int num17, ref float num40);
+        private delegate void ActionRef2(CharacterBody characterBody,int glassesCount, int ringCount, int clawCount, int maskCount, int bandCount, ref float crit);
 
 
 
@@ -83,17 +83,17 @@ namespace CritPlus
             }
         }
 
-        private static void ModifyStats(CharacterBody characterBody, int num8, int num9, int num10, int num11, int num17, ref float num40)
+        private static void ModifyStats(CharacterBody characterBody, int glassesCount, int ringCount, int clawCount, int maskCount, int bandCount, ref float crit)
         {
             // The first count adds 10 crit per item and the others add 5.
-            num40 = num40 + num8 * 10f;
-            num40 = num40 + num9 * 5f;
-            num40 = num40 + num10 * 5f;
-            num40 = num40 + num11 * 5f;
-            num40 = num40 + num17 * 5f;
+            crit = crit + glassesCount * 10f;
+            crit = crit + ringCount * 5f;
+            crit = crit + clawCount * 5f;
+            crit = crit + maskCount * 5f;
+            crit = crit + bandCount * 5f;
             if (characterBody.HasBuff(BuffIndex.AffixWhite))
             {
-                num40 += 100;
+                crit += 100;
             }
         }
     }
