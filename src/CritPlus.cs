@@ -24,13 +24,13 @@ namespace CritPlus
                 // The local is passed by address, so ModifyCrit writes the damage straight back
                 // into it.
                 cursor.Emit(OpCodes.Ldloca_S, cursor.Body.Variables[3]);
-                cursor.EmitDelegate<ActionRef>(ModifyCrit);
+                cursor.EmitDelegate<CritActionRef>(ModifyCrit);
             };
 
             IL.RoR2.CharacterBody.RecalculateStats += (il) =>
             {
                 var cursor = new ILCursor(il).Goto(793);
-                // The loads below must match ActionRef2's parameter order. The last one is an
+                // The loads below must match StatsActionRef's parameter order. The last one is an
                 // address, so ModifyStats changes that local in place.
                 cursor.RemoveRange(43);
                 //Load argument onto eval stack
@@ -41,12 +41,12 @@ namespace CritPlus
                 cursor.Emit(OpCodes.Ldloc_S, cursor.Body.Variables[10]);
                 cursor.Emit(OpCodes.Ldloc_S, cursor.Body.Variables[16]);
                 cursor.Emit(OpCodes.Ldloca_S, cursor.Body.Variables[44]);
-                cursor.EmitDelegate<ActionRef2>(ModifyStats);
+                cursor.EmitDelegate<StatsActionRef>(ModifyStats);
             };
         }
 
-        private delegate void ActionRef(CharacterBody characterBody, CharacterMaster master, ref float damage);
-        private delegate void ActionRef2(CharacterBody characterBody,int glassesCount, int ringCount, int clawCount, int maskCount, int bandCount, ref float crit);
+        private delegate void CritActionRef(CharacterBody characterBody, CharacterMaster master, ref float damage);
+        private delegate void StatsActionRef(CharacterBody characterBody,int glassesCount, int ringCount, int clawCount, int maskCount, int bandCount, ref float crit);
 
 
 
